@@ -236,7 +236,7 @@ public class Collection : MonoBehaviour {
 		 foreach (RobotPart rp in part.childPartScripts)
 		{
 			rp.recieveInput = false;
-			partGO.SendMessage("WheelUnparent", SendMessageOptions.DontRequireReceiver);
+			rp.gameObject.SendMessage("WheelUnparent", SendMessageOptions.DontRequireReceiver);
 		}
 	} // /void SeparateFromRobot
 	

@@ -25,8 +25,8 @@ public class ExtendableArm : RobotPart {
 
 	public override void AwakeSpecific() {
 
-		// Start value comes from the prefab's x, but movement writes y.
-		offset = extendPart.localPosition.x;
+		// Start value comes from the prefab's y, which is what movement writes.
+		offset = extendPart.localPosition.y;
 
 		audioSource = gameObject.AddComponent<AudioSource>();
 		audioSource.clip = moveSound;

@@ -92,6 +92,10 @@ public class StateManagement : MonoBehaviour {
 			SaveCurrentRobot();
 		}
 
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			EditorEscape();
+		}
+
 	}
 
 	void UpdateAutoSave() {
@@ -230,6 +234,17 @@ public class StateManagement : MonoBehaviour {
 		robot.GetComponent<RobotBody>().StopPlayMode();
 		// Play mode can move the robot, so leaving it puts the robot back at the origin.
 		robot.transform.position = Vector3.zero;
+	}
+
+	// The background's buttons report here; button 0 is the play button.
+	public void Click(string buttonName) {
+		if (buttonName == "BBackground0") {
+			TogglePlayMode();
+		}
+	}
+
+	// Do nothing
+	public void GetMouse(string buttonName) {
 	}
 	
 }
