@@ -35,7 +35,6 @@ public static class GameAssets
 	public static void Register(string dataPath)
 	{
 		Host.Reset();
-		Host.echoLog = false;
 		Host.dataPath = dataPath;
 		Directory.CreateDirectory(Constants.SavePath());
 
@@ -298,8 +297,8 @@ public static class GameAssets
 	{
 		GameObject go = Host.Prefab("ExplosionFX");
 		go.AddComponent<Light>().intensity = 2;
-		go.AddComponent<exploLightBehaviour>().fadeOutTime = 0.5f;
-		Child(go, "Smoke", Vector3.zero).AddComponent<timeBomb>().lifeTime = 2;
+		go.AddComponent<exploLightBehaviour>().fadeOutTime = 3;
+		Child(go, "Smoke", Vector3.zero).AddComponent<timeBomb>().lifeTime = 1;
 		return go;
 	}
 
