@@ -60,6 +60,8 @@ namespace UnityEngine
 			keysNow.Clear(); keysBefore.Clear(); buttonsNow.Clear(); buttonsBefore.Clear();
 			drawn.Clear(); log.Clear();
 			mousePosition = Vector3.zero;
+			screenWidth = 1024;
+			screenHeight = 768;
 			levelAsked = levelPending = loadedLevel = null;
 			time = levelTime = 0;
 			deltaTime = 0;
