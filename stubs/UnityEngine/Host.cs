@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static List<string> log = new List<string>();
 		public static string levelAsked;
 		public static string loadedLevel;
-		public static int frameCount;
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -36,6 +35,7 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> keysNow = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 		internal static HashSet<int> buttonsNow = new HashSet<int>(), buttonsBefore = new HashSet<int>();
 		internal static float deltaTime;
+		internal static int frameCount;
 		internal static double time, levelTime;
 		static string levelPending;
 		static List<Routine> routines = new List<Routine>();

@@ -73,8 +73,6 @@ namespace UnityEngine
 		public int layer;
 		private Transform ownTransform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -84,7 +82,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeInHierarchy
 		{
