@@ -113,6 +113,10 @@ public class AddParts : MonoBehaviour {
 		go.transform.position = currentParent.position;
 		go.transform.rotation = currentParent.rotation;
 
+		// Wheels and propellers are joined to the body as the loader joins them.
+		go.SendMessage("StartWheel", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("StartPropeller", SendMessageOptions.DontRequireReceiver);
+
 		foreach (RobotPart part in robot.GetComponentsInChildren<RobotPart>()) {
 			part.AssignChildRobotParts();
 		}

@@ -53,11 +53,10 @@ public class EditParts : MonoBehaviour {
 	/// </summary>
 	KeyCode ReadKey(int buttonIndex, KeyCode key) {
 
-		KeyCode newKey;
 		string text = editPartButtons.GetButtonText(buttonIndex);
 
-		if (Enum.TryParse(text, out newKey) && Enum.IsDefined(typeof(KeyCode), newKey)) {
-			return newKey;
+		if (Enum.IsDefined(typeof(KeyCode), text)) {
+			return (KeyCode)Enum.Parse(typeof(KeyCode), text);
 		}
 		return key;
 	}

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -63,11 +64,20 @@ public class EditorTests
 	[Fact]
 	public void Job05_Adding_a_part_steps_kinds_and_goes_on_to_the_next_free_end()
 	{
-		StateManagement state = Game.Editor();
+		// The first robot without its left wheel: EndLeft is the first free end, then EndFront.
+		Game.Start();
+		string file = Constants.SavePath() + Constants.CurrentRobot() + ".txt";
+		File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "<Wheel X=\"-1\".*?</Wheel>", ""));
+		StateManagement state = Game.Open<StateManagement>("Robot Editor");
 		Transform front = End(state, 3);
 
 		HostInput.ClickButton(AddBar(state), 2);
 		Assert.Equal("Wheel", AddBar(state).GetButtonText(0));
+		HostInput.ClickButton(AddBar(state), 3);
+		Wheel wheel = End(state, 1).GetComponentInChildren<Wheel>();
+		Assert.Same(state.robot.rigidbody, wheel.wheelJoint.connectedBody);
+		Assert.Same(front, state.addParts.currentParent);
+
 		HostInput.ClickButton(AddBar(state), 1);
 		HostInput.ClickButton(AddBar(state), 1);
 		Assert.Equal("Head", AddBar(state).GetButtonText(0));
@@ -85,13 +95,15 @@ public class EditorTests
 		Assert.Same(connector.endObjects[0].transform, state.addParts.currentParent);
 		Assert.Equal(connector.endObjects[0].transform.position, state.addParts.previewPart.transform.position);
 
-		// A saw has no ends: with none free, the editor edits it.
-		HostInput.ClickButton(AddBar(state), 2);
-		HostInput.ClickButton(AddBar(state), 2);
+		// A propeller has no ends: with none free, the editor edits it, and it spins up.
+		for (int i = 0; i < 5; i++) HostInput.ClickButton(AddBar(state), 2);
 		HostInput.ClickButton(AddBar(state), 3);
 		Assert.Equal("Edit", state.mode);
-		Assert.Equal("Saw", EditBar(state).GetButtonText(0));
-		Assert.NotNull(connector.endObjects[0].GetComponentInChildren<Saw>());
+		Assert.Equal("Propeller", EditBar(state).GetButtonText(0));
+		Propeller propeller = connector.endObjects[0].GetComponentInChildren<Propeller>();
+		HostInput.HoldButton(EditBar(state), 3, 10);
+		Assert.True(propeller.speed > propeller.minLiftSpeed);
+		Assert.DoesNotContain(Host.log, line => line.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -107,6 +119,9 @@ public class EditorTests
 		Host.typed["Text2"] = "Nokey";
 		HostInput.Frames(2);
 		Assert.Equal(KeyCode.K, arm.key1);
+		Assert.Equal(KeyCode.E, arm.key2);
+		Host.typed["Text2"] = "0";
+		HostInput.Frames(2);
 		Assert.Equal(KeyCode.E, arm.key2);
 
 		Vector3 launcher = arm.GetComponentInChildren<RocketLauncher>().transform.position;
@@ -207,18 +222,22 @@ public class EditorTests
 		HostInput.Hold(KeyCode.UpArrow, 10);
 		Assert.Equal(360 - 12, view.transform.rotation.eulerAngles.x, 2);
 
+		// The middle click levels the view and keeps the heading and the camera's distance.
+		float distance = (view.cam.position - view.transform.position).magnitude;
+		Host.mouseButtons.Add(2);
+		HostInput.Frames(1);
+		Host.mouseButtons.Clear();
+		Assert.Equal(0, view.transform.rotation.x);
+		Assert.Equal(0, view.transform.rotation.z);
+		Assert.Equal(18, view.transform.rotation.eulerAngles.y, 2);
+		Assert.Equal(distance, (view.cam.position - view.transform.position).magnitude, 4);
+
 		Host.axes["Mouse X"] = 1;
 		Host.mouseButtons.Add(1);
 		HostInput.Frames(10);
 		Host.mouseButtons.Clear();
 		Host.axes.Clear();
 		Assert.NotEqual(18, view.transform.rotation.eulerAngles.y, 2);
-
-		Host.mouseButtons.Add(2);
-		HostInput.Frames(1);
-		Host.mouseButtons.Clear();
-		Assert.Equal(0, view.transform.rotation.x);
-		Assert.Equal(0, view.transform.rotation.z);
 
 		Host.axes["Mouse ScrollWheel"] = 10;
 		HostInput.Frames(1);

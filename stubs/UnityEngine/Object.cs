@@ -226,7 +226,10 @@ namespace UnityEngine
 		internal List<Transform> children = new List<Transform>();
 		private Transform parentTransform;
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		private Quaternion ownRotation = Quaternion.identity;
+
+		// Set rotations are normalised, as in the engine.
+		public Quaternion localRotation { get { return ownRotation; } set { ownRotation = value.normalized; } }
 
 		public Transform parent
 		{
