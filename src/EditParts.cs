@@ -63,7 +63,7 @@ public class EditParts : MonoBehaviour {
 
 	public void Click(string buttonName) {
 
-		if (buttonName == "BEdit5" && part != null) {
+		if (buttonName == "BEdit5") {
 			// A part that carries parts would take them along, so it is kept.
 			if (Collection.HasChildParts(part.gameObject)) {
 				messages.Message("Remove the parts on " + part.displayName + " first");
@@ -76,9 +76,6 @@ public class EditParts : MonoBehaviour {
 	// In the editor the robot takes no key input, so the move buttons work the part's keys.
 	public void GetMouse(string buttonName) {
 
-		if (part == null) {
-			return;
-		}
 		if (buttonName == "BEdit3") {
 			part.TriggerButtonOne();
 		}

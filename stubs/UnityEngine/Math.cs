@@ -209,7 +209,6 @@ namespace UnityEngine
 	public struct Bounds
 	{
 		public Vector3 min;
-		public Vector3 max;
 	}
 
 	public struct Ray

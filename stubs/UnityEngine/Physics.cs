@@ -68,7 +68,6 @@ namespace UnityEngine
 					Vector3 corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
 					Vector3 p = transform.position + transform.rotation * (center + new Vector3(corner.x * size.x, corner.y * size.y, corner.z * size.z));
 					b.min = first ? p : new Vector3(Math.Min(b.min.x, p.x), Math.Min(b.min.y, p.y), Math.Min(b.min.z, p.z));
-					b.max = first ? p : new Vector3(Math.Max(b.max.x, p.x), Math.Max(b.max.y, p.y), Math.Max(b.max.z, p.z));
 					first = false;
 				}
 				return b;
@@ -109,7 +108,6 @@ namespace UnityEngine
 	{
 		public float distance;
 		public Collider collider;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -125,7 +123,6 @@ namespace UnityEngine
 				{
 					hit.distance = t;
 					hit.collider = c;
-					hit.point = ray.origin + ray.direction * t;
 				}
 			}
 			return hit.collider != null;
