@@ -15,7 +15,8 @@ public class Collection : MonoBehaviour {
 	
 	/// <summary>
 	/// Walks up to the nearest ancestor named with Body, or stops at the node whose parent's name
-	/// contains End. The first step up skips the End check.
+	/// contains End, or at the root. The first step up skips the End check, so a root without Body
+	/// gives null.
 	/// </summary>
 	public static Transform NextHigherStartpart(Transform t)
 	{
@@ -26,11 +27,11 @@ public class Collection : MonoBehaviour {
       if (t == null) {
          breakWhile = true;
       }
-      if(!IsRobotBody(t.name)){
+      if(t != null && !IsRobotBody(t.name)){
         while (!breakWhile) {
 	      if(IsRobotBody(t.name))
 	       breakWhile = true;
-	      else if(IsEndPart(t.parent.name) && (breakWhile == false))
+	      else if(t.parent == null || IsEndPart(t.parent.name) && (breakWhile == false))
 	       breakWhile = true;
 	      else
 	       t = t.parent;

@@ -96,7 +96,9 @@ public class DirtyAI : MonoBehaviour {
 		if(turnRight == true) {
 		WheelsRight();
 		}
+		if(player != null){
 		head.LookAt(player.position);
+		}
 	}
 
 	private void StartMelee()

@@ -148,19 +148,19 @@ public class Messages : MonoBehaviour {
 		
 		ActivateEverything();
 
-		// Everything is re-enabled before the reply is sent, so a handler that opens a new prompt
-		// is not undone by this call.
-		answerScript.SendMessage(callMethod + "Yes");
+		// Everything is re-enabled and the prompt closed before the reply is sent, so a handler
+		// that opens a new prompt is not undone by this call.
 		buttonizerYesNo.enabled = false;
 		questionMode = false;
+		answerScript.SendMessage(callMethod + "Yes");
 	}
 	private void AnswerNo() {
 
 		ActivateEverything();
 
-		answerScript.SendMessage(callMethod + "No");
 		buttonizerYesNo.enabled = false;
 		questionMode = false;
+		answerScript.SendMessage(callMethod + "No");
 	}
 
 	private void BeOK() {

@@ -73,7 +73,7 @@ public class RobotBody : MonoBehaviour {
 
 		AllWheelOrientation();
 
-		lowestPointVector = FindLowestPoint(gameObject);
+		lowestPointVector = FindLowestPoint(gameObject) - transform.position;
 
 		Collider[] cols = GetComponentsInChildren<Collider>();
 		foreach (Collider col in cols) {

@@ -216,15 +216,16 @@ public class Wheel : RobotPart {
 	}
 	
 	/// <summary>
-	/// Turning changes only the target speed; the motor stays on only if forward or back enabled it
-	/// earlier.
+	/// Turning runs the motor of a wheel on either side with the turn speed, signed by its side.
 	/// </summary>
 	public void Left () {
+		if( leftSide || rightSide ) wheelJoint.useMotor = true;
 		if( leftSide ) wheelJoint.motor = SetMotorTargetSpeed( wheelJoint.motor, turnSpeed );
 		else if( rightSide ) wheelJoint.motor = SetMotorTargetSpeed( wheelJoint.motor, -turnSpeed );
 	}
 	
 	public void Right () {
+		if( leftSide || rightSide ) wheelJoint.useMotor = true;
 		if( leftSide ) wheelJoint.motor = SetMotorTargetSpeed( wheelJoint.motor, -turnSpeed );
 		else if( rightSide ) wheelJoint.motor = SetMotorTargetSpeed( wheelJoint.motor, turnSpeed );
 	}

@@ -59,6 +59,11 @@ public class EditorTests
 		Assert.True(point.x < 0.24f * Screen.width);
 		HostInput.Click(point);
 		Assert.Equal("Add", state.mode);
+
+		// With no body and no end above it, the walk up stops at the top.
+		GameObject rock = new GameObject("Rock");
+		Assert.Same(rock.transform, Collection.NextHigherStartpart(GameAssets.Child(rock, "Stone", Vector3.zero).transform));
+		Assert.Null(Collection.NextHigherStartpart(rock.transform));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -67,9 +68,12 @@ public class TestGroundTests
 		Assert.All(wheels, w => Assert.Equal(-wheels[0].driveSpeed, w.wheelJoint.motor.targetVelocity));
 		Assert.False(ground.enemy.GetComponentInChildren<Wheel>().wheelJoint.useMotor);
 
+		// A turn alone, after a frame without input, runs the motors.
 		Host.axes["Vertical"] = 0;
+		HostInput.Frames(1);
 		Host.axes["Horizontal"] = 1;
 		HostInput.Frames(1);
+		Assert.All(wheels, w => Assert.True(w.wheelJoint.useMotor));
 		Assert.True(wheels[0].rightSide != wheels[1].rightSide);
 		Assert.Equal(-wheels[0].wheelJoint.motor.targetVelocity, wheels[1].wheelJoint.motor.targetVelocity);
 		Assert.Equal(wheels[0].turnSpeed, System.Math.Abs(wheels[0].wheelJoint.motor.targetVelocity));
@@ -225,6 +229,11 @@ public class TestGroundTests
 		float speed = propeller.speed;
 		HostInput.Frames(10);
 		Assert.True(propeller.speed < speed);
+
+		// A robot loaded away from the origin measures from its own lowest point to the ground's top.
+		GameObject raised = RobotLoadSave.LoadRobot(Constants.CurrentRobot(), new Vector3(0, 3, 30));
+		HostInput.Frames(1);
+		Assert.Equal(raised.GetComponentsInChildren<Collider>().Min(c => c.bounds.min.y) + 1, raised.GetComponent<RobotBody>().distanceFromGround, 4);
 	}
 
 	[Fact]
@@ -369,6 +378,11 @@ public class TestGroundTests
 		Assert.False(ai.meleeCD.TimeLeft());
 		HostInput.Frames(45);
 		Assert.True(ai.meleeCD.TimeLeft());
+
+		// Without a player the AI goes on without looking.
+		ai.player = null;
+		HostInput.Frames(1);
+		Assert.DoesNotContain(Host.log, line => line.StartsWith("Exception"));
 	}
 
 	[Fact]
