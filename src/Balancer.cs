@@ -60,8 +60,10 @@ public class Balancer : MonoBehaviour {
 	void ScaleYSpeed() {
 
 		// Example: maxFlightHeightNumber 10 and 5 above the ground gives 0.5 squared, so vertical
-		// velocity is multiplied by 0.25 every physics step. At 0 height it is left unchanged.
+		// velocity is multiplied by 0.25 every physics step. At 0 height it is left unchanged, and
+		// from maxFlightHeightNumber up it is stopped.
 		float val = (maxFlightHeightNumber - bodyScript.distanceFromGround)/maxFlightHeightNumber;
+		val = Mathf.Clamp(val, 0, 1);
 		val = val * val;
 
 		if (!robot.rigidbody.isKinematic) {

@@ -27,6 +27,7 @@ public class ExtendableArm : RobotPart {
 
 		// Start value comes from the prefab's y, which is what movement writes.
 		offset = extendPart.localPosition.y;
+		offsetVector = extendPart.localPosition;
 
 		audioSource = gameObject.AddComponent<AudioSource>();
 		audioSource.clip = moveSound;
@@ -88,7 +89,7 @@ public class ExtendableArm : RobotPart {
 		
 		} else {
 			
-			// offsetVector starts at zero, so extendPart's x and z are set to 0.
+			// offsetVector starts at extendPart's own position, so its x and z stay as they are.
 			offsetVector.y = offset;
 			extendPart.localPosition = offsetVector;
 		
