@@ -25,8 +25,9 @@ public class Explosion : MonoBehaviour {
         Collection.DamageCollider(collider, damage);
 		// The force goes to the hierarchy root's rigidbody, where it has one. Radius 0 applies it
 		// at full strength regardless of distance.
-		if (Collection.FindMainParent(collider.gameObject).rigidbody)
-			Collection.FindMainParent(collider.gameObject).rigidbody.AddExplosionForce(explosionForce, this.transform.position, 0);
+		Rigidbody body = Collection.FindMainParent(collider.gameObject).rigidbody;
+		if (body)
+			body.AddExplosionForce(explosionForce, this.transform.position, 0);
     }   
     
     // Kurzlebiger, aber nicht hitscannender Explosions-KoKidel :3
