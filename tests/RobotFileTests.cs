@@ -14,7 +14,7 @@ public class RobotFileTests
 	}
 
 	[Fact]
-	public void Job01_Save_writes_nested_parts_relative_to_the_body()
+	public void Save_writes_nested_parts_relative_to_the_body()
 	{
 		Game.Start();
 		GameObject robot = RobotLoadSave.LoadRobot("Rover", new Vector3(10, 0, 0));
@@ -40,7 +40,7 @@ public class RobotFileTests
 	}
 
 	[Fact]
-	public void Job02_Load_builds_the_saved_robot_back_with_keys_and_angle()
+	public void Load_builds_the_saved_robot_back_with_keys_and_angle()
 	{
 		Game.Start();
 		GameObject robot = RobotLoadSave.LoadRobot("Rover", Vector3.zero);

@@ -15,7 +15,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job10_Test_Ground_loads_both_robots_and_follows_the_head()
+	public void Test_Ground_loads_both_robots_and_follows_the_head()
 	{
 		TestGround ground = Game.Ground();
 
@@ -54,7 +54,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job11_Driving_runs_the_wheel_motors_by_side()
+	public void Driving_runs_the_wheel_motors_by_side()
 	{
 		TestGround ground = Game.Ground();
 		Wheel[] wheels = ground.robot.GetComponentsInChildren<Wheel>();
@@ -84,7 +84,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job12_Arms_move_within_their_limits_and_carry_their_parts()
+	public void Arms_move_within_their_limits_and_carry_their_parts()
 	{
 		TestGround ground = Game.Ground();
 		RotatableArm arm = Player<RotatableArm>(ground);
@@ -132,7 +132,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job13_Saw_turns_and_damages_what_is_in_its_blade_each_step()
+	public void Saw_turns_and_damages_what_is_in_its_blade_each_step()
 	{
 		TestGround ground = GroundWithFront("Saw", "Button1=\"X\"");
 		Saw saw = Player<Saw>(ground);
@@ -152,7 +152,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job14_Flamethrower_burns_for_its_time_then_cools_down()
+	public void Flamethrower_burns_for_its_time_then_cools_down()
 	{
 		TestGround ground = GroundWithFront("Flamethrower", "Button1=\"F\"");
 		Flamethrower thrower = Player<Flamethrower>(ground);
@@ -183,7 +183,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job15_Jet_engine_gives_a_ramping_burst_then_cools_down()
+	public void Jet_engine_gives_a_ramping_burst_then_cools_down()
 	{
 		TestGround ground = GroundWithFront("JetEngine", "Button1=\"J\"");
 		JetEngine jet = Player<JetEngine>(ground);
@@ -210,7 +210,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job16_Propeller_spins_up_and_lifts_below_its_height_while_the_balancer_rights_the_robot()
+	public void Propeller_spins_up_and_lifts_below_its_height_while_the_balancer_rights_the_robot()
 	{
 		TestGround ground = GroundWithFront("Propeller", "Button1=\"P\"");
 		Propeller propeller = Player<Propeller>(ground);
@@ -240,7 +240,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job17_Rocket_launcher_fires_rockets_in_turn_and_refills_once_empty()
+	public void Rocket_launcher_fires_rockets_in_turn_and_refills_once_empty()
 	{
 		TestGround ground = Game.Ground();
 		RocketLauncher launcher = Player<RocketLauncher>(ground);
@@ -271,7 +271,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job18_Explosions_damage_and_push_then_go_and_their_light_fades()
+	public void Explosions_damage_and_push_then_go_and_their_light_fades()
 	{
 		TestGround ground = Game.Ground();
 		RobotBody enemy = ground.enemy.GetComponent<RobotBody>();
@@ -293,7 +293,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job19_A_dead_part_cuts_off_its_parts_and_a_dead_robot_all_of_them()
+	public void A_dead_part_cuts_off_its_parts_and_a_dead_robot_all_of_them()
 	{
 		TestGround ground = Game.Ground();
 		RotatableArm arm = Player<RotatableArm>(ground);
@@ -332,7 +332,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job20_Game_over_tells_the_console_who_died_and_returns_to_the_editor()
+	public void Game_over_tells_the_console_who_died_and_returns_to_the_editor()
 	{
 		TestGround ground = Game.Ground();
 		Console console = Object.FindObjectOfType<Console>();
@@ -352,7 +352,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job21_Enemy_AI_looks_turns_drives_fires_from_afar_and_melees_near()
+	public void Enemy_AI_looks_turns_drives_fires_from_afar_and_melees_near()
 	{
 		TestGround ground = Game.Ground();
 		DirtyAI ai = ground.enemy.GetComponent<DirtyAI>();
@@ -389,7 +389,7 @@ public class TestGroundTests
 	}
 
 	[Fact]
-	public void Job22_Head_turns_with_the_mouse_while_it_takes_input()
+	public void Head_turns_with_the_mouse_while_it_takes_input()
 	{
 		TestGround ground = Game.Ground();
 
