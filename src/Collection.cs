@@ -191,17 +191,17 @@ public class Collection : MonoBehaviour {
 	// 2: Konsole lol
 	public static GUIStyle GetStyle(int n)
 	{ // GetStyle
-		TextFieldStyles sL = GameObject.Find("Textfield Styles").GetComponent<TextFieldStyles>();
+		TextFieldStyles styles = GameObject.Find("Textfield Styles").GetComponent<TextFieldStyles>();
 		
-		GUIStyle ret = sL.standard;
+		GUIStyle ret = styles.standard;
 		
 		switch (n)
 		{ // switch
 		case 1:
-			ret = sL.lCD;
+			ret = styles.lCD;
 			break;
 		case 2:
-			ret = sL.consoleText;
+			ret = styles.consoleText;
 			break;
 		} // /switch
 		

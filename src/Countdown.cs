@@ -3,7 +3,7 @@ using UnityEngine;
 public class Countdown : MonoBehaviour {
 
 	private MonoBehaviour myCreator;
-	private string myName;
+	private string myEndMethod;
 	
 	public float myMaxTime;
 	public float time;
@@ -12,7 +12,7 @@ public class Countdown : MonoBehaviour {
 	public void Initialize(MonoBehaviour creator, string endMethod, float maxTime)
 	{
 		myCreator = creator;
-		myName = endMethod;
+		myEndMethod = endMethod;
 		myMaxTime = maxTime;		
 		// Starts counting at once. Unity also calls Start before the first Update, which reloads
 		// time after an early Stop.
@@ -25,7 +25,7 @@ public class Countdown : MonoBehaviour {
 		{ 
 			time -= Time.deltaTime;
 			if(time <= 0) {
-				myCreator.SendMessage(myName);
+				myCreator.SendMessage(myEndMethod);
 				time = 0;
 			}	
 		}

@@ -90,16 +90,16 @@ public class Messages : MonoBehaviour {
 
 		foreach (GameObject go in gos) {
 
-			Buttonizer isButtonizer = go.GetComponent<Buttonizer>();
-			if (isButtonizer != null) {
-				if (isButtonizer != buttonizerYesNo && isButtonizer != buttonizerOK) {
-					isButtonizer.disableButtons = true;
+			Buttonizer buttonizer = go.GetComponent<Buttonizer>();
+			if (buttonizer != null) {
+				if (buttonizer != buttonizerYesNo && buttonizer != buttonizerOK) {
+					buttonizer.disableButtons = true;
 				}
 			}
 
-			StateManagement isStateManage = go.GetComponent<StateManagement>();
-			if (isStateManage != null) {
-				isStateManage.enabled = false;
+			StateManagement stateManagement = go.GetComponent<StateManagement>();
+			if (stateManagement != null) {
+				stateManagement.enabled = false;
 			}
 		}
 
@@ -115,14 +115,14 @@ public class Messages : MonoBehaviour {
 
 		foreach (GameObject go in gos) {
 
-			Buttonizer isButtonizer = go.GetComponent<Buttonizer>();
-			if (isButtonizer != null) {
-				isButtonizer.disableButtons = false;
+			Buttonizer buttonizer = go.GetComponent<Buttonizer>();
+			if (buttonizer != null) {
+				buttonizer.disableButtons = false;
 			}
 
-			StateManagement isStateManage = go.GetComponent<StateManagement>();
-			if (isStateManage != null) {
-				isStateManage.enabled = true;
+			StateManagement stateManagement = go.GetComponent<StateManagement>();
+			if (stateManagement != null) {
+				stateManagement.enabled = true;
 			}
 		}
 

@@ -146,20 +146,20 @@ public class StateManagement : MonoBehaviour {
 						
 						Debug.Log("Clicked on " + col.name);
 
-						Transform nSP;
+						Transform startPart;
 
 						//If clicked part is an Endpart, attach Settings to clicked part
 						if (Collection.IsEndPart(col.transform.parent.name)) {
-							nSP = col.transform;
+							startPart = col.transform;
 						} else {
-							nSP = Collection.NextHigherStartpart(col.transform);
+							startPart = Collection.NextHigherStartpart(col.transform);
 						}
 
 
-						Debug.Log("Start part of " + col.name + " is " + nSP.name + " (for edit mode)");
+						Debug.Log("Start part of " + col.name + " is " + startPart.name + " (for edit mode)");
 
-						if (Collection.IsRobotBody(nSP.name) == false) {
-							SwitchToEditMode(nSP.GetComponent<RobotPart>());
+						if (Collection.IsRobotBody(startPart.name) == false) {
+							SwitchToEditMode(startPart.GetComponent<RobotPart>());
 						}
 					}
 				}
