@@ -21,8 +21,7 @@ public class TextFieldStyles : MonoBehaviour
 		// Scales relative to a 586-pixel-high screen; at 1172 pixels a size 12 font becomes 24,
 		// truncated to an integer.
 		float scaler = Screen.height / 586.0f;
-		float temp = style.fontSize * scaler;
-		style.fontSize = (int)temp;
+		style.fontSize = (int)(style.fontSize * scaler);
 	}
 	
 }

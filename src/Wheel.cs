@@ -52,8 +52,7 @@ public class Wheel : RobotPart {
 	
 	void StartWheel(){
 		
-		GameObject body = mainParent;
-		wheelJoint.connectedBody = body.GetComponent<Rigidbody>();
+		wheelJoint.connectedBody = mainParent.GetComponent<Rigidbody>();
 		wheelJoint.motor = SetMotorForce( wheelJoint.motor, force );
 		// The drive direction is flipped once on start, and flipped again together with turn speed
 		// on the second orientation check.
